@@ -1,0 +1,1 @@
+<%@ Application Inherits="CALMEMEX.MvcApplication" Language="C#" %>
