@@ -83,7 +83,7 @@ class SqliteSqlWriter
             var set = insert.SetClauses.Cast<DbSetClause>();
             return "INSERT INTO " + Source(insert.Target.Expression) + " (" + string.Join(", ", set.Select(c => Sql(c.Property)))
                 + ") VALUES (" + string.Join(", ", set.Select(c => Sql(c.Value))) + ")"
-                + (insert.Returning == null ? "" : " RETURNING " + Columns(insert.Returning));
+                + " RETURNING " + Columns(insert.Returning);
         }
         if (update != null)
         {
@@ -114,11 +114,6 @@ class SqliteSqlWriter
         return " FROM " + Source(binding.Expression) + " AS " + Quote(binding.VariableName);
     }
 
-    string OrderBy(System.Collections.Generic.IList<DbSortClause> keys)
-    {
-        return " ORDER BY " + string.Join(", ", keys.Select(k => Sql(k.Expression) + (k.Ascending ? "" : " DESC")));
-    }
-
     string Columns(DbExpression row)
     {
         var properties = ((RowType)row.ResultType.EdmType).Properties;
@@ -135,12 +130,10 @@ class SqliteSqlWriter
             case DbExpressionKind.Filter:
                 var filter = (DbFilterExpression)e;
                 return "SELECT *" + From(filter.Input) + " WHERE " + Sql(filter.Predicate);
-            case DbExpressionKind.Sort:
-                var sort = (DbSortExpression)e;
-                return "SELECT *" + From(sort.Input) + OrderBy(sort.SortOrder);
             case DbExpressionKind.Skip:
                 var skip = (DbSkipExpression)e;
-                return "SELECT *" + From(skip.Input) + OrderBy(skip.SortOrder) + " LIMIT -1 OFFSET " + Sql(skip.Count);
+                return "SELECT *" + From(skip.Input) + " ORDER BY "
+                    + string.Join(", ", skip.SortOrder.Select(k => Sql(k.Expression) + (k.Ascending ? "" : " DESC"))) + " LIMIT -1 OFFSET " + Sql(skip.Count);
             case DbExpressionKind.Limit:
                 var limit = (DbLimitExpression)e;
                 return "SELECT * FROM " + Source(limit.Argument) + " LIMIT " + Sql(limit.Limit);
