@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Principal;
+using System.Web;
 using System.Web.Mvc;
+using System.Web.Routing;
 using CALMEMEX.Controllers;
 using CALMEMEX.Models;
 using Xunit;
@@ -20,6 +23,15 @@ namespace CALMEMEX.Tests
         List<NewModel> News()
         {
             return (List<NewModel>)((ViewResult)admin.News(1)).Model;
+        }
+
+        [Fact]
+        public void AnonymousVisitorIsNotLetIntoTheAdminArea()
+        {
+            Visitor visitor = new Visitor();
+            admin.ControllerContext = new ControllerContext(visitor, new RouteData(), admin);
+            new ControllerActionInvoker().InvokeAction(admin.ControllerContext, "DeleteNew");
+            Assert.Equal(401, visitor.Response.StatusCode);
         }
 
         [Fact]
@@ -53,5 +65,20 @@ namespace CALMEMEX.Tests
             Assert.Equal("News", ((RedirectToRouteResult)admin.DeleteNew(99999)).RouteValues["action"]);
             Assert.Single(News());
         }
+    }
+
+    // A request with no login, as the host hands it to the controller.
+    class Visitor : HttpContextBase
+    {
+        HttpResponseBase response = new Answer();
+        System.Collections.IDictionary items = new System.Collections.Hashtable();
+        public override IPrincipal User { get { return new GenericPrincipal(new GenericIdentity(""), null); } }
+        public override HttpResponseBase Response { get { return response; } }
+        public override System.Collections.IDictionary Items { get { return items; } }
+    }
+
+    class Answer : HttpResponseBase
+    {
+        public override int StatusCode { get; set; }
     }
 }

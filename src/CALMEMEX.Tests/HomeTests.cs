@@ -31,6 +31,7 @@ namespace CALMEMEX.Tests
             string mail = Directory.GetFiles(Path.Combine(TestDatabase.Root(), "run", "maildir", "new")).Select(File.ReadAllText).Single(m => m.Contains("From: " + address));
             Assert.Contains("To: phongkham@localhost", mail);
             Assert.Contains("Subject: Email tu " + address, mail);
+            Assert.Contains("Content-Type: text/plain", mail);
             Assert.Equal("<p>Đặt lịch khám</p>", Encoding.UTF8.GetString(Convert.FromBase64String(mail.Substring(mail.IndexOf("\n\n") + 2))));
         }
     }

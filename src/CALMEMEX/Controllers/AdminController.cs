@@ -6,6 +6,7 @@ using System.Web.Mvc;
 
 namespace CALMEMEX.Controllers
 {
+    [Authorize]
     public class AdminController : Controller
     {
         public ActionResult Page(int id)
@@ -13,7 +14,11 @@ namespace CALMEMEX.Controllers
             PageModel model = new PageModel();
             using (PageRepository rep = new PageRepository())
             {
-                model = rep.All.First(c=>c.Type==id);
+                model = rep.All.FirstOrDefault(c=>c.Type==id);
+            }
+            if (model == null)
+            {
+                return HttpNotFound();
             }
             return View(model);
         }
@@ -37,7 +42,7 @@ namespace CALMEMEX.Controllers
             }
             return View(lst);
         }
-        public ActionResult News(int id)
+        public ActionResult News(int id = 1)
         {
             List<NewModel> lst = new List<NewModel>();
             int totalrow = 0;
@@ -71,7 +76,8 @@ namespace CALMEMEX.Controllers
         {
             using (NewRepository rep = new NewRepository())
             {
-                model.DateCreate = System.DateTime.Today;
+                if (model.Id == 0)
+                    model.DateCreate = System.DateTime.Today;
                 rep.InsertOrUpdate(model);
                 rep.Save();
             }

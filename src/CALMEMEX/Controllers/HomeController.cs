@@ -92,6 +92,10 @@ namespace CALMEMEX.Controllers
         [HttpPost]
         public ActionResult SendMail(SendMailModel model)
         {
+            if (!ModelState.IsValid)
+            {
+                return View("ContactUs");
+            }
             string FromEmail = ConfigurationManager.AppSettings.Get("fromEmail");
             string Password = ConfigurationManager.AppSettings.Get("password");
             string FromName = ConfigurationManager.AppSettings.Get("fromName");
@@ -103,7 +107,7 @@ namespace CALMEMEX.Controllers
             NetworkCredential basicCredential = new NetworkCredential(Username, Password);
             MailMessage message = new MailMessage(model.Email, sendTo,
                       "Email tu " + model.Email, model.NoiDung);
-            message.IsBodyHtml = true;
+            message.IsBodyHtml = false;
             using (SmtpClient smtpClient = new SmtpClient(Server, Port))
             {
                 smtpClient.Credentials = basicCredential;

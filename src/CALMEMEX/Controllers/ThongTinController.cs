@@ -12,7 +12,11 @@ namespace CALMEMEX.Controllers
             PageModel model = new PageModel();
             using (PageRepository rep = new PageRepository())
             {
-                model = rep.All.First(c => c.Type == id);
+                model = rep.All.FirstOrDefault(c => c.Type == id);
+            }
+            if (model == null)
+            {
+                return HttpNotFound();
             }
             return View(model);
         }

@@ -8,7 +8,7 @@ namespace CALMEMEX.Controllers
 {
     public class TinTucController : Controller
     {
-        public ActionResult Index(int id)
+        public ActionResult Index(int id = 1)
         {
             List<NewModel> lst = new List<NewModel>();
             int totalrow = 0;
@@ -29,6 +29,10 @@ namespace CALMEMEX.Controllers
             using (NewRepository rep = new NewRepository())
             {
                 model = rep.Find(id);
+            }
+            if (model == null)
+            {
+                return HttpNotFound();
             }
             return View(model);
         }
