@@ -17,7 +17,7 @@ namespace CALMEMEX.Models
         {
             HasKey(t => t.Id);
             ToTable("News");
-            Property<int>(t => t.Id).HasColumnName("Id");
+            Property(t => t.Id).HasColumnName("Id");
             Property(t => t.Title).HasColumnName("Title");
             Property(t => t.Content).HasColumnName("Content");
             Property(t => t.SortContent).HasColumnName("SortContent");

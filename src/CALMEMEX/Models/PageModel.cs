@@ -16,8 +16,8 @@ namespace CALMEMEX.Models
         {
             HasKey(t => t.Id);
             ToTable("Pages");
-            Property<int>(t => t.Id).HasColumnName("Id");
-            Property<int>(t => t.Type).HasColumnName("Type");
+            Property(t => t.Id).HasColumnName("Id");
+            Property(t => t.Type).HasColumnName("Type");
             Property(t => t.TypeName).HasColumnName("TypeName");
             Property(t => t.Content).HasColumnName("Content");
         }
